@@ -117,13 +117,13 @@ namespace FacturacionSDK
         }
 
         /// <summary>
-        /// Builds the text in this instance's lineas field and returns it. The parent appends the
-        /// child's returned text into its own lineas, so each level accumulates everything beneath
-        /// it.
+        /// Builds the text afresh in this instance's lineas field and returns it. The parent appends
+        /// the child's returned text into its own lineas, so each level accumulates everything
+        /// beneath it.
         /// </summary>
         protected string ToIniSubNodos(string apartados, MFObject subnodo)
         {
-            lineas += "\r\n";
+            lineas = "\r\n";
 
             lineas += "[" + apartados + "]";
 

@@ -198,6 +198,8 @@ namespace FacturacionSDK
 
             proc.WaitForExit();                                                                //espera hasta que se cierre el proceso en curso
 
+            proc.Close();
+
         }
 
         /// <summary>

@@ -63,6 +63,16 @@ namespace FacturacionSDK.Tests
         }
 
         [Fact]
+        public void GeneraINI_a_second_time_writes_each_subsection_once()
+        {
+            MFSDK sdk = Factura();
+            string primero = sdk.GeneraINI();
+            sdk.Ini = "";
+
+            Assert.Equal(primero, sdk.GeneraINI());
+        }
+
+        [Fact]
         public void AsignaValor_can_run_twice_because_the_catalogue_is_cleared()
         {
             MFSDK sdk = Factura();
