@@ -205,10 +205,12 @@ namespace FacturacionSDK
         /// <summary>
         /// Writes the top-level fields first, one per line each followed by CRLF, then the sections
         /// in AsignaValor order. Sections are separated by CRLF with none after the last. The text
-        /// is appended to the ini field, which this method does not reset.
+        /// is built afresh in the ini field, which this method empties first.
         /// </summary>
         public string GeneraINI()
         {
+            ini = string.Empty;
+
             foreach (KeyValuePair<string, string> inicial in iniciales)
             {
                 ini = ini + inicial.Key + "=" + inicial.Value;

@@ -67,7 +67,6 @@ namespace FacturacionSDK.Tests
         {
             MFSDK sdk = Factura();
             string primero = sdk.GeneraINI();
-            sdk.Ini = "";
 
             Assert.Equal(primero, sdk.GeneraINI());
         }
