@@ -58,12 +58,12 @@ namespace FacturacionSDK
         /// </summary>
         public List<string> Ordenar()
         {
-            var auth_status = catalogos.OrderBy(cat => cat.Value);
+            var ordenados = catalogos.OrderBy(cat => cat.Value);
 
             apartados.Clear();
             valores.Clear();
 
-            foreach (KeyValuePair<string, int> apartado in auth_status)
+            foreach (KeyValuePair<string, int> apartado in ordenados)
             {
                 apartados.Add(apartado.Key);
                 valores.Add(apartado.Value);
