@@ -99,7 +99,7 @@ namespace FacturacionSDK
             foreach (KeyValuePair<string, string> pair in this.Atributos)
             {
                 ini += "\r\n";
-                ini += pair.Key.ToString() + "=" + pair.Value;
+                ini += pair.Key + "=" + pair.Value;
             }
 
             if (subnodos.Count > 0)
@@ -108,8 +108,7 @@ namespace FacturacionSDK
                 {
                     // The dotted path uses the dictionary key, which equals the child's Apartado
                     // at the time it was added.
-                    string append = apartados + "." + subNodoPair.Key.ToString();
-                    ini += subNodoPair.Value.ToIniSubNodos(append, subNodoPair.Value);
+                    ini += subNodoPair.Value.ToIniSubNodos(apartados + "." + subNodoPair.Key, subNodoPair.Value);
                 }
             }
 
@@ -131,7 +130,7 @@ namespace FacturacionSDK
             {
                 lineas += "\r\n";
 
-                lineas += pair.Key.ToString() + "=" + pair.Value.ToString();
+                lineas += pair.Key + "=" + pair.Value.ToString();
             }
 
             foreach (KeyValuePair<string, MFObject> subNodoPair in subnodo.Subnodos)
@@ -139,15 +138,13 @@ namespace FacturacionSDK
                 // The path is saved and restored around each child so that siblings get
                 // "parent.sibling" and not a chain of earlier siblings. For example, under "a",
                 // children "b" and "c" yield "a.b" and "a.c".
-                string auxConcepto = apartados;
+                string apartadosPadre = apartados;
 
-                string similar = subNodoPair.Key.ToString();
-
-                apartados = apartados + "." + similar;
+                apartados = apartados + "." + subNodoPair.Key;
 
                 lineas += subNodoPair.Value.ToIniSubNodos(apartados, subNodoPair.Value);
 
-                apartados = auxConcepto;
+                apartados = apartadosPadre;
             }
 
 
