@@ -136,16 +136,14 @@ namespace FacturacionSDK
                 directorio = directorio + "\\";
             }
 
-            string directorioSalida = directorio;
-
-            string ruta_ini = directorioSalida + archivo + ".ini";
+            string ruta_ini = directorio + archivo + ".ini";
 
             this.CreaINI(ruta_ini);
 
             EjecutaSDK(ruta_ini, ruta_sdk);
 
             //Get the response back from the INI Filename returned
-            string rutaRespuestaINI = directorioSalida + archivo + "_respuesta.ini";
+            string rutaRespuestaINI = directorio + archivo + "_respuesta.ini";
 
             SDKRespuesta respuestaSDK = null;
 
